@@ -83,6 +83,11 @@ namespace Game.Main.Controller
 
         private void OnPurchasingResult(BaseEvent evt)//支付返回
         {
+            // The bool says whether the unlock was bought or restored.
+            if (!(bool)evt.Parameters) return;
+            OCPurchaseView(false, true);
+            UnlockScene();
+            UnlockCharactor();
         }
 
         private void OnSaveDataFailed(BaseEvent evt)
@@ -339,6 +344,30 @@ namespace Game.Main.Controller
 
         public void OCPurchaseView(bool val, bool isDestory)
         {
+            if (val)
+            {
+                if (purchaseView == null)
+                {
+                    purchaseView = new PurchaseView(this);
+                    purchaseView.Bind(ViewEvent.VIEW_OPEN, OnSceneInitComplete);
+                }
+                purchaseView.Open();
+            }
+            else
+            {
+                if (purchaseView != null)
+                {
+                    if (isDestory)
+                    {
+                        purchaseView.Destroy();
+                        purchaseView = null;
+                    }
+                    else
+                    {
+                        purchaseView.Close(false);
+                    }
+                }
+            }
         }
 
         private void OCGameView(bool val)

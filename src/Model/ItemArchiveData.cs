@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using SimpleJSON;
@@ -162,6 +163,65 @@ namespace Game.Main.Model
 
         }
 
+        /// <summary>
+        /// Reads back every key PackData writes; a missing key gives the field's default.
+        /// </summary>
+        public void UnpackData(JSONNode obj)
+        {
+            index = (uint)obj["0"].AsFloat;
+            mapId = obj["54"].AsInt;
+            itemData = new ItemData { id = obj["1"] };
+            x = obj["2"].AsFloat;
+            y = obj["3"].AsFloat;
+            layer = obj["4"].AsInt;
+            dirX = obj["5"].AsInt;
+            floatValue = obj["49"].AsFloat;
+            floatY = obj["50"].AsFloat;
+            floatRange = obj["51"].AsFloat;
+            waterHeight = obj["52"].AsFloat;
+            createParentIndex = (uint)obj["6"].AsFloat;
+            createIndexs = UnpackList(obj["7"], ',', uint.Parse) ?? new List<uint>();
+            forceStand = obj["8"].AsBool;
+            frontNodes = UnpackList(obj["9"], '|', UnpackNode);
+            aheadNodes = UnpackList(obj["10"], '|', UnpackNode);
+            behindNodes = UnpackList(obj["11"], '|', UnpackNode);
+            backNodes = UnpackList(obj["12"], '|', UnpackNode);
+            localX = obj["57"].AsFloat;
+            localY = obj["58"].AsFloat;
+            headId = obj["13"].AsInt;
+            hairId = obj["14"].AsInt;
+            bodyId = obj["15"].AsInt;
+            topsId = obj["16"].AsInt;
+            topsIconId = obj["17"].AsInt;
+            pantsId = obj["18"].AsInt;
+            shoesId = obj["19"].AsInt;
+            browId = obj["20"].AsInt;
+            eyeId = obj["21"].AsInt;
+            mouthId = obj["23"].AsInt;
+            featureId = obj["55"].AsInt;
+            hairColor = UnpackColor(obj, "24", "25", "26");
+            bodyColor = UnpackColor(obj, "27", "28", "29");
+            state = obj["33"].AsInt;
+            intParam1 = obj["59"].AsInt;
+            intParam2 = obj["60"].AsInt;
+            floatParam1 = obj["62"].AsFloat;
+            floatParam2 = obj["63"].AsFloat;
+            modelX = obj["34"].AsFloat;
+            modelY = obj["39"].AsFloat;
+            color = UnpackColor(obj, "30", "31", "32");
+            mapX = obj["64"].AsFloat;
+            mapY = obj["65"].AsFloat;
+            resetPlace = obj["66"].AsInt == 1;
+            placeX = obj["67"].AsFloat;
+            placeY = obj["68"].AsFloat;
+            putParentItemIndex = (uint)obj["69"].AsFloat;
+            putParentItemAttachType = obj["70"].AsInt;
+            putParentItemDepthType = obj["71"].AsInt;
+            intList = UnpackList(obj["48"], ',', int.Parse);
+            string pixelsValue = obj["61"];
+            if (pixelsValue.Length > 0) pixels = pixelsValue;
+        }
+
         private void SetJsonObject(JSONObject obj, string name, int val)
         {
             if (val != 0)
@@ -217,6 +277,31 @@ namespace Game.Main.Model
             }
             str = str.Substring(0, str.Length - 1);
             return str;
+        }
+
+        /// <summary>
+        /// Reverses PackUIntList, PackIntList and PackNodeData; an empty string gives null.
+        /// </summary>
+        private List<T> UnpackList<T>(string str, char separator, Func<string, T> parse)
+        {
+            if (string.IsNullOrEmpty(str)) return null;
+            List<T> list = new List<T>();
+            foreach (string part in str.Split(separator)) list.Add(parse(part));
+            return list;
+        }
+
+        private ChildNodeData UnpackNode(string str)
+        {
+            string[] parts = str.Split(',');
+            return new ChildNodeData(uint.Parse(parts[0]), int.Parse(parts[1]));
+        }
+
+        /// <summary>
+        /// Alpha is not saved, so colours come back opaque.
+        /// </summary>
+        private Color32 UnpackColor(JSONNode obj, string r, string g, string b)
+        {
+            return new Color32((byte)obj[r].AsInt, (byte)obj[g].AsInt, (byte)obj[b].AsInt, 255);
         }
     }
 }

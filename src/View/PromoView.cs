@@ -30,6 +30,25 @@ namespace Game.Main.View
 
         protected override void OnLoaded()
         {
+            btnClose = GetChild("BtnClose");
+            UIEventSystem.Get(btnClose.gameObject).AddEventListener(EventTriggerType.PointerClick, OnBtnCloseClick);
+            content = GetChild("Content");
+
+            // Installed apps are left out; each other app gets an icon that opens its url.
+            JSONNode apps = JSON.Parse(Resources.Load<TextAsset>("config/promo").text);
+            List<string> allApps = GetAllApps();
+            for (int i = 0; i < apps.Count; i++)
+            {
+                PromoData data = new PromoData { package = apps[i]["package"], icon = apps[i]["icon"], url = apps[i]["url"] };
+                if (IsInstallApp(data.package, allApps)) continue;
+                GameObject icon = GameObject.Instantiate(Resources.Load<GameObject>("prefabs/ui/promoicon"), content);
+                icon.name = data.package;
+                UIEventSystem.Get(icon).AddEventListener(EventTriggerType.PointerClick, (BaseEventData evt) => Application.OpenURL(data.url));
+                WWWImage loader = icon.AddComponent<WWWImage>();
+                loader.InitParams(data.icon, IconLoadComplete);
+                iconLoaders.Add(loader);
+            }
+            if (iconLoaders.Count > 0) iconLoaders[0].Load();
         }
 
         private void IconLoadComplete(WWWImage loader)
