@@ -80,7 +80,7 @@ namespace Game.Tests
                 createIndexs = new List<uint> { 3, 7 }, forceStand = true, frontNodes = new List<ChildNodeData> { new ChildNodeData(4, 1), new ChildNodeData(9, 2) },
                 aheadNodes = new List<ChildNodeData> { new ChildNodeData(5, 0) }, behindNodes = new List<ChildNodeData> { new ChildNodeData(6, 1) },
                 backNodes = new List<ChildNodeData> { new ChildNodeData(8, 3) }, localX = 0.5f, localY = 1.5f,
-                headId = 1, hairId = 2, bodyId = 3, topsId = 4, topsIconId = 5, pantsId = 6, shoesId = 7, browId = 8, eyeId = 9, mouthId = 10, featureId = 11,
+                headId = 1, hairId = 2, bodyId = 3, topsId = 4, topsIconId = 5, pantsId = 6, shoesId = 7, browId = 8, eyeId = 9, noseId = 12, mouthId = 10, featureId = 11,
                 hairColor = new Color32(1, 2, 3, 255), bodyColor = new Color32(4, 5, 6, 255), state = 1, intParam1 = 2, intParam2 = 3,
                 floatParam1 = 0.75f, floatParam2 = 1.75f, modelX = 2.5f, modelY = 3.5f, color = new Color32(7, 8, 9, 255),
                 mapX = 4.5f, mapY = 5.5f, resetPlace = true, placeX = 6.5f, placeY = 7.5f, putParentItemIndex = 12,
@@ -95,6 +95,7 @@ namespace Game.Tests
             Assert.Equal(2, back.frontNodes[1].attachType);
             Assert.Equal(new List<int> { -1, 5 }, back.intList);
             Assert.Equal(8, back.color.g);
+            Assert.Equal(12, back.noseId);
 
             string plain = Pack(new ItemArchiveData { itemData = new ItemData { id = "cup" } });
             Assert.Equal("{\"0\":0,\"54\":0,\"1\":\"cup\",\"2\":\"0.00000\",\"3\":\"0.00000\",\"4\":0,\"5\":0,\"57\":\"0.00000\",\"58\":\"0.00000\"}", plain);

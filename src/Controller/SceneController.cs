@@ -113,6 +113,7 @@ namespace Game.Main.Controller
             Debug.Log("场景切换，展示插屏" + type);
             AndroidJavaObject myApp = new AndroidJavaObject("com.alvera.utils.ad.MyApplication");
             myApp.Call("showInterstitialAd");
+            myApp.Dispose();
 
             // Stored here because OnLoadingViewAppear reads it later; a second change before the
             // loading view appears overwrites the target.

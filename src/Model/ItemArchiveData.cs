@@ -121,6 +121,7 @@ namespace Game.Main.Model
             SetJsonObject(obj, "19", shoesId);
             SetJsonObject(obj, "20", browId);
             SetJsonObject(obj, "21", eyeId);
+            SetJsonObject(obj, "22", noseId);
             SetJsonObject(obj, "23", mouthId);
             SetJsonObject(obj, "55", featureId);
             // Colour channels of 0 are omitted like any other zero, so black parts save no keys at
@@ -197,6 +198,7 @@ namespace Game.Main.Model
             shoesId = obj["19"].AsInt;
             browId = obj["20"].AsInt;
             eyeId = obj["21"].AsInt;
+            noseId = obj["22"].AsInt;
             mouthId = obj["23"].AsInt;
             featureId = obj["55"].AsInt;
             hairColor = UnpackColor(obj, "24", "25", "26");

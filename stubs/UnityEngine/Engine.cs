@@ -308,7 +308,7 @@ namespace UnityEngine
     }
 
     /// <summary>The Android bridge: calls do nothing and answer default.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly string className;
 
@@ -318,6 +318,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
