@@ -1,6 +1,5 @@
 using Game.Component;
 using Game.Core;
-using Game.Main.Controller;
 using Game.Main.Event;
 using Game.Main.Model;
 using Game.Main.View;

@@ -149,11 +149,11 @@ namespace Game.Main.Model
             SetJsonObject(obj, "65", mapY);
 
             // The bool is stored as 1 or 0, so false disappears with the other zeros.
-            SetJsonObject(obj, "66", resetPlace == true ? 1 : 0);
+            SetJsonObject(obj, "66", resetPlace ? 1 : 0);
             SetJsonObject(obj, "67", placeX);
             SetJsonObject(obj, "68", placeY);
-            // uint goes to the int overload by implicit conversion? No such conversion exists, so
-            // this resolves to the float overload and large indices lose precision as in key "0".
+            // uint has no implicit conversion to int, so this resolves to the float overload and
+            // large indices lose precision as in key "0".
             SetJsonObject(obj, "69", putParentItemIndex);
             SetJsonObject(obj, "70", putParentItemAttachType);
             SetJsonObject(obj, "71", putParentItemDepthType);
